@@ -1,0 +1,23 @@
+using UnityEngine;
+using PigeonCoopToolkit.Effects.Trails;
+
+public class MultiTrails : MonoBehaviour {
+
+	[Separator("Trails")]
+	public SmokeTrail smokeTrail;
+	public Trail trail;
+
+
+	/// <summary>
+	/// Starts and stops both trail effects together, keeping them in step.
+	/// </summary>
+	public void TrailEmit(){
+		trail.Emit = true;
+		smokeTrail.Emit = true;
+	}
+
+	public void TrailStopEmit(){
+		trail.Emit = false;
+		smokeTrail.Emit = false;
+	}
+}
