@@ -16,10 +16,13 @@ public class CameraShake : MonoBehaviour {
 			camTransform = GetComponent(typeof(Transform)) as Transform;
 		}
 	}
-	void Update()
+	void OnEnable()
 	{
 		originalPos = camTransform.localPosition;
+	}
 
+	void Update()
+	{
 		if (shakeDuration > 0)
 		{
 			camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;

@@ -106,7 +106,6 @@ public class GamePlay : MonoBehaviour {
 
 		_map = FindObjectOfType (typeof(bl_MiniMap)) as bl_MiniMap;
 		CameraAndControlsHandle (true);
-		PlayerPrefs.SetInt ("PlayerIndex", Player_id);
 		_player = FindObjectOfType (typeof(PlayerController)) as PlayerController;
 		// CurrentLevel must be between 1 and level.Length, or every level[indexLevel - 1] lookup
 		// goes out of range.

@@ -30,9 +30,7 @@ public class GameStart : MonoBehaviour {
 	}
 
 	void Update(){
-		// GetKey is true every frame while the key is held, so Exit runs repeatedly during one
-		// press.
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			Exit ();
 		}
 	}
@@ -71,7 +69,7 @@ public class GameStart : MonoBehaviour {
 	}
 	public void RateNow(){
 		PlaySound ();
-		Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.panthergame");
+		Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.spidergame");
 		ExitWind.SetActive (true);
 		RateWind.SetActive (false);
 	}

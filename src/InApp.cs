@@ -100,7 +100,7 @@ public class InApp : MonoBehaviour {
 
 
 	public void WatchVideo(){
-
+		ConsoliAds.Instance.ShowRewardedVideo (0);
 	}
 	public void CancelVideo(){
 		NotEnoughCoins.SetActive (false);

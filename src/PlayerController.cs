@@ -202,6 +202,7 @@ public class PlayerController : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         GamePlay.instance.players[GamePlay.instance.Player_id].SetActive (false);
         GamePlay.instance.bikeRider.SetActive(true);
+        GamePlay.instance.isSit = true;
         GamePlay.instance.CameraAndControlsHandle(false);
 
     }
