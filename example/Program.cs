@@ -15,14 +15,13 @@ public static class Program
 
 	public static void Main ()
 	{
+		Engine.build = Scenes.Build;
+		Engine.Open ("MainMenu");
 		Run (Console.In);
 	}
 
 	public static void Run (TextReader input)
 	{
-		Engine.build = Scenes.Build;
-		Engine.quit = false;
-		Engine.Open ("MainMenu");
 		string line;
 		while (!Engine.quit && (line = input.ReadLine ()) != null) {
 			try {
