@@ -3,6 +3,7 @@ using Invector.CharacterController;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 using static Game;
 
@@ -129,10 +130,101 @@ public class LevelTests
 	[Fact]
 	public void FlyTakesOffAndLands ()
 	{
-		var output = Level (1, "call GamePlay.Ok\ncall Fly.Fly\nwait 0.5");
+		var output = Level (2, "call GamePlay.Ok\ncall Fly.Fly\nwait 0.5");
 		Assert.Contains ("sound flyUp", output);
 		Assert.False (Get<vThirdPersonController> ("Hero1").isFlying);
-		Play ("wait 0.2");
+		Play ("wait 0.3");
 		Assert.True (Get<vThirdPersonController> ("Hero1").isFlying);
+		Assert.True (Shown ("FlyUp") && Shown ("rightFlame") && Shown ("leftFlame"));
+		Assert.False (Shown ("Fly") || Shown ("btnWeapon") || Shown ("btnHideWeapon"));
+		Play ("call FlyUp.SetDownState\nset Hero1.isFlying false\nwait 0.03");
+		Assert.True (Shown ("Fly") && Shown ("FlyUp") && !Shown ("rightFlame"));
+		Play ("wait 0.1");
+		Assert.False (Shown ("FlyUp") || CrossPlatformInputManager.GetButton ("Vertical"));
+	}
+
+	[Fact]
+	public void WebIsThrownAndGoes ()
+	{
+		var output = Level (2, "call GamePlay.Ok\ncall WebAttack.WebAttack\nwait 0.9");
+		Assert.Contains ("Hero1 plays Throw", output);
+		Assert.False (Shown ("SpiderWeb(Clone)"));
+		Play ("wait 0.2");
+		Assert.Equal (At ("AttackPoint"), At ("SpiderWeb(Clone)"));
+		Assert.Equal (5f, Get<Rigidbody> ("SpiderWeb(Clone)").velocity.magnitude);
+		Play ("wait 7");
+		Assert.False (Shown ("SpiderWeb(Clone)"));
+		Play ("call Hero1.IWebAttack\nwait 1");
+		Assert.True (Shown ("Bullet(Clone)"));
+	}
+
+	[Fact]
+	public void SpiderRobotComesAndTheButtonRefills ()
+	{
+		var output = Level (2, "call GamePlay.Ok\ncall Spider.SpiderRobo\nwait 0.5");
+		Assert.Contains ("Hero1 plays GoSpider", output);
+		Assert.True (Shown ("spiderSpawnParticle(Clone)") && !Shown ("SpiderRobo(Clone)"));
+		Assert.False (Get<Button> ("Spider").interactable);
+		Assert.Contains ("sound spiderSpawnSound", Play ("wait 0.8"));
+		Assert.True (Shown ("SpiderRobo(Clone)") && !Shown ("spiderSpawnParticle(Clone)"));
+		Assert.Contains ("not interactable", Play ("call Spider.SpiderRobo\nwait 7"));
+		Assert.False (Shown ("SpiderRobo(Clone)"));
+		Assert.InRange (Get<Image> ("Spider").fillAmount, 0.8f, 0.9f);
+		Play ("wait 1.7");
+		Assert.True (Get<Button> ("Spider").interactable);
+		Assert.Equal (1f, Get<Image> ("Spider").fillAmount);
+	}
+
+	[Fact]
+	public void SittingOnTheBikeSwapsTheRiderInAndSparesHim ()
+	{
+		Level (1, "call GamePlay.Ok\ncall Hero1.OnTriggerEnter BikeZone");
+		Assert.True (Shown ("Sit"));
+		Play ("call Hero1.OnTriggerExit Park");
+		Assert.False (Shown ("Sit"));
+		Play ("call Hero1.OnTriggerEnter BikeZone\ncall Sit.Sit\nwait 0.2");
+		Assert.Equal ("Bike", Get<bl_MiniMap> ("MiniMap").m_Target.name);
+		Assert.False (Get<Rigidbody> ("Bike").isKinematic);
+		Assert.True (!Shown ("Hero1") && Shown ("BikeRider") && Shown ("WinBikeControls") && !Shown ("WinControls"));
+		Assert.True (Get<BikeCamera> ("Camera").enabled && !Get<vThirdPersonCamera> ("Camera").enabled);
+		Play ("call EnemyShot.OnCollisionEnter Hero1\nwait 0.1");
+		Assert.Equal (100f, Get<vThirdPersonController> ("Hero1").currentHealth);
+		Assert.True (Shown ("bloodParticles(Clone)") && !Shown ("EnemyShot"));
+	}
+
+	[Fact]
+	public void ParkTurnsTheCameraToTheLevelsViewAndBack ()
+	{
+		var output = Level (4, "call GamePlay.Ok\ncall Hero1.OnTriggerEnter Park\nwait 4.5");
+		Assert.Contains ("Civilian isPark = True", output);
+		Assert.True (Shown ("CamLerp") && !Shown ("Camera"));
+		Assert.InRange ((At ("CamLerp") - At ("CamLerpTo4")).magnitude, 0, 0.1f * (At ("Camera") - At ("CamLerpTo4")).magnitude);
+		Play ("wait 0.6");
+		Assert.True (!Shown ("CamLerp") && Shown ("Camera"));
+	}
+
+	[Fact]
+	public void TriggerActionFadesAndWinsTheLevel ()
+	{
+		Level (2, "call GamePlay.Ok\ncall Hero1.Action Goal\nwait 1.1");
+		Assert.True (Shown ("WinFadeInOut") && !Shown ("btnAction"));
+		Play ("wait 5");
+		Assert.False (Shown ("WinFadeInOut"));
+		Play ("wait 2");
+		Assert.True (Shown ("WinLevelUp"));
+	}
+
+	[Fact]
+	public void EnemyFireFliesAndHurts ()
+	{
+		Level (2, "call GamePlay.Ok");
+		var start = At ("EnemyShot");
+		Play ("wait 0.5");
+		Assert.InRange ((start - At ("EnemyShot")).magnitude, 14.9f, 15.1f);
+		Play ("call EnemyShot.OnCollisionEnter Hero1");
+		Assert.Equal (80f, Get<vThirdPersonController> ("Hero1").currentHealth);
+		Assert.True (Shown ("bloodParticles(Clone)") && !Shown ("EnemyShot"));
+		Play ("wait 5");
+		Assert.False (Shown ("bloodParticles(Clone)"));
 	}
 }
