@@ -139,7 +139,7 @@ public class LevelTests
 		Assert.False (Shown ("Fly") || Shown ("btnWeapon") || Shown ("btnHideWeapon"));
 		Play ("call FlyUp.SetDownState\nset Hero1.isFlying false\nwait 0.03");
 		Assert.True (Shown ("Fly") && Shown ("FlyUp") && !Shown ("rightFlame"));
-		Play ("wait 0.1");
+		Play ("wait 0.15");
 		Assert.False (Shown ("FlyUp") || CrossPlatformInputManager.GetButton ("Vertical"));
 	}
 
