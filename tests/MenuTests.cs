@@ -107,11 +107,11 @@ public class MenuTests
 	public void ShopPlayTakesTheChosenCharacterIntoTheLevel ()
 	{
 		PlayerPrefs.SetInt ("LevelReached", 1);
-		Menu ("scene Shop\ncall Shop.Right\ncall Shop.Play\nwait 0.1");
-		Assert.Equal (1, PlayerPrefs.GetInt ("PlayerIndex"));
+		Menu ("scene Shop\ncall Shop.Left\ncall Shop.Play\nwait 0.1");
+		Assert.Equal (2, PlayerPrefs.GetInt ("PlayerIndex"));
 		Assert.Equal ("LevelSelection", SceneManager.GetActiveScene ().name);
 		Menu ("scene LevelSelection\ncall LevelManger.SelectLevel 1\nwait 0.1");
-		Assert.True (Shown ("Hero2") && !Shown ("Hero1"));
+		Assert.True (Shown ("Hero3") && !Shown ("Hero1"));
 		Menu ("scene Shop\ncall Shop.Home\nwait 0.1");
 		Assert.Equal ("MainMenu", SceneManager.GetActiveScene ().name);
 	}
