@@ -360,11 +360,6 @@ namespace UnityEngine
 			float s = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w < 0 ? -1 : 1;
 			return new Quaternion (a.x + (s * b.x - a.x) * t, a.y + (s * b.y - a.y) * t, a.z + (s * b.z - a.z) * t, a.w + (s * b.w - a.w) * t).normalized;
 		}
-
-		public override string ToString ()
-		{
-			return $"({x:0.00}, {y:0.00}, {z:0.00}, {w:0.00})";
-		}
 	}
 
 	public static class Time
@@ -503,7 +498,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ScreenOrientation { Portrait, LandscapeLeft }
+	public enum ScreenOrientation { LandscapeLeft }
 
 	public static class Screen
 	{
