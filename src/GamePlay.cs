@@ -200,7 +200,7 @@ public class GamePlay : MonoBehaviour {
 		// For myTimer 135.4, minutes floor(2.26) gives "02" and seconds 15.4 gives "15", shown as
 		// "02:15".
 		string myMinutes = Mathf.Floor(myTimer / 60).ToString("00");
-		string mySeconds = (myTimer % 60).ToString("00");
+		string mySeconds = Mathf.Floor(myTimer % 60).ToString("00");
 		timerTxt.text = myMinutes + ":" + mySeconds;
 	}
 
@@ -294,8 +294,10 @@ public class GamePlay : MonoBehaviour {
 		WinControls.SetActive (false);
 		_miniMap.SetActive (false);
 		WinPause.SetActive (true);
-		StartCoroutine (WaitForTimeScale ());
+		pauseWait = StartCoroutine (WaitForTimeScale ());
 	}
+
+	Coroutine pauseWait;
 
 	IEnumerator WaitForTimeScale(){
 		yield return new WaitForSeconds (1f);
@@ -309,6 +311,7 @@ public class GamePlay : MonoBehaviour {
 	}
 
 	public void Resume(){
+		StopCoroutine (pauseWait);
 		Time.timeScale = 1;
 		PlaySound ();
 		MainSound.GetComponent<AudioSource> ().enabled = true;

@@ -56,6 +56,9 @@ public class PlayerController : MonoBehaviour {
     public GameObject btnSit;
     public GameObject btnAction;
 
+    // Starts true, so the first grounded frame hides the fly buttons as a landing does.
+    bool wasFlying = true;
+
 	void Awake(){
         // A single static reference: whichever PlayerController wakes last is the one others
         // reach.
@@ -92,6 +95,7 @@ public class PlayerController : MonoBehaviour {
             btnHideWeapon.SetActive(false);
 			rightFlame.SetActive (true);
             leftFlame.SetActive (true);
+            wasFlying = true;
         }
         else
         {
@@ -101,9 +105,13 @@ public class PlayerController : MonoBehaviour {
             }
 			rightFlame.SetActive (false);
             leftFlame.SetActive (false);
-            // Each grounded frame schedules a fresh IWaitButtons. The fly buttons are reset and
+            // Only the first grounded frame schedules IWaitButtons. The fly buttons are reset and
             // hidden 0.1 s later rather than at once.
-            StartCoroutine(IWaitButtons());
+            if (wasFlying)
+            {
+                wasFlying = false;
+                StartCoroutine(IWaitButtons());
+            }
         }
 	}
 

@@ -58,6 +58,13 @@ public class RayCastTest : MonoBehaviour
         CrossPlatformInputManager.RegisterVirtualAxis(m_VerticalVirtualAxis);
     }
 
+    // Frees the axes' names, so the next scene's RayCastTest can register its own.
+    void OnDestroy()
+    {
+        m_HorizontalVirtualAxis.Remove();
+        m_VerticalVirtualAxis.Remove();
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -23,11 +23,17 @@ namespace UnityStandardAssets.CrossPlatformInput
 			{
 				GetValue = value;
 			}
+
+			public void Remove ()
+			{
+				axes.Remove (name);
+			}
 		}
 
+		// A name already registered keeps its first axis.
 		public static void RegisterVirtualAxis (VirtualAxis axis)
 		{
-			axes [axis.name] = axis;
+			axes.TryAdd (axis.name, axis);
 		}
 
 		static VirtualAxis Axis (string name)

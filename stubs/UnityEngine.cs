@@ -23,7 +23,7 @@ namespace UnityEngine
 
 		public static void Open (string name)
 		{
-			objects.ForEach (o => o.inScene = false);
+			objects.ToList ().ForEach (End);
 			objects.Clear ();
 			jobs.Clear ();
 			scene = name;
@@ -109,6 +109,14 @@ namespace UnityEngine
 			}
 		}
 
+		// OnDestroy on each behaviour of an object that woke; then it is out of the scene.
+		internal static void End (GameObject o)
+		{
+			if (o.awoken)
+				o.components.OfType<MonoBehaviour> ().ToList ().ForEach (b => Send (b, "OnDestroy"));
+			o.inScene = false;
+		}
+
 		internal static void Send (object target, string method)
 		{
 			try {
@@ -140,7 +148,7 @@ namespace UnityEngine
 			Engine.Later (t, () => {
 				var gameObject = (GameObject)obj;
 				Engine.objects.Remove (gameObject);
-				gameObject.inScene = false;
+				Engine.End (gameObject);
 			});
 		}
 
@@ -248,20 +256,38 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// Runs to the first yield at once; a coroutine whose object is off when its wait ends stops.
-		public void StartCoroutine (IEnumerator routine)
+		// Runs to the first yield at once; a coroutine whose object is off when its wait ends, or that
+		// StopCoroutine stopped, goes no further.
+		public Coroutine StartCoroutine (IEnumerator routine)
+		{
+			var coroutine = new Coroutine ();
+			Step (routine, coroutine);
+			return coroutine;
+		}
+
+		void Step (IEnumerator routine, Coroutine coroutine)
 		{
 			if (routine.MoveNext ())
 				Engine.Later ((routine.Current as WaitForSeconds)?.seconds ?? 0f, () => {
-					if (gameObject.activeInHierarchy)
-						StartCoroutine (routine);
+					if (gameObject.activeInHierarchy && !coroutine.stopped)
+						Step (routine, coroutine);
 				});
+		}
+
+		public void StopCoroutine (Coroutine routine)
+		{
+			routine.stopped = true;
 		}
 
 		public void Invoke (string methodName, float time)
 		{
 			Engine.Later (time, () => Engine.Send (this, methodName));
 		}
+	}
+
+	public class Coroutine
+	{
+		internal bool stopped;
 	}
 
 	public class Transform : Component

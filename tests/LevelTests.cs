@@ -97,6 +97,8 @@ public class LevelTests
 		Play ("call GamePlay.Resume");
 		Assert.Equal (1f, Time.timeScale);
 		Assert.True (!Shown ("WinPause") && Shown ("WinMain"));
+		Play ("call GamePlay.Pause\nwait 0.5\ncall GamePlay.Resume\nwait 1");
+		Assert.Equal (1f, Time.timeScale);
 	}
 
 	[Fact]
@@ -141,6 +143,10 @@ public class LevelTests
 		Assert.True (Shown ("Fly") && Shown ("FlyUp") && !Shown ("rightFlame"));
 		Play ("wait 0.15");
 		Assert.False (Shown ("FlyUp") || CrossPlatformInputManager.GetButton ("Vertical"));
+		Play ("call Fly.Fly\nwait 0.7");
+		Assert.True (Shown ("FlyUp"));
+		Play ("call FlyUp.SetDownState\nwait 0.1");
+		Assert.True (CrossPlatformInputManager.GetButton ("Vertical"));
 	}
 
 	[Fact]

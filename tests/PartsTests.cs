@@ -74,5 +74,8 @@ public class PartsTests
 		Level (1, "call Hero1.IStartFly\nwait 0.8");
 		Assert.Equal (-1f, CrossPlatformInputManager.GetAxis ("Horizontal"));
 		Assert.Equal (1f, CrossPlatformInputManager.GetAxis ("Vertical"));
+		CrossPlatformInputManager.SetAxisZero ("Horizontal");
+		Play ("call GamePlay.Restart\nwait 0.1\ncall Hero1.IStartFly\nwait 0.8");
+		Assert.Equal (-1f, CrossPlatformInputManager.GetAxis ("Horizontal"));
 	}
 }
