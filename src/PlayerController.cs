@@ -166,7 +166,7 @@ public class PlayerController : MonoBehaviour {
 	public void SpiderSpawn(){
         	// The particle lasts 1.2 s and the robot appears at 0.75 s, inside that effect. The
         	// robot is removed 7 s later.
-        	GameObject particle = Instantiate (spiderSpawnParticle, spiderPos.position, spiderSpawnParticle.transform.rotation) as GameObject;
+        	GameObject particle = Instantiate (spiderSpawnParticle, spiderPos.position, spiderSpawnParticle.transform.rotation);
             Destroy (particle, 1.2f);
         	// Called by name, so renaming SpiderSpawning breaks this without a compile error.
         	Invoke ("SpiderSpawning", 0.75f);
@@ -174,7 +174,7 @@ public class PlayerController : MonoBehaviour {
 
 	void SpiderSpawning () {
 		AudioSource.PlayClipAtPoint (spiderSpawnSound, Camera.main.transform.position);
-		GameObject rubo = Instantiate (SpiderRobo, spiderPos.position, spiderPos.rotation) as GameObject;
+		GameObject rubo = Instantiate (SpiderRobo, spiderPos.position, spiderPos.rotation);
 		Destroy (rubo, 7f);		
 	}
 
