@@ -20,9 +20,6 @@ public class GameStart : MonoBehaviour {
 		VolumeTrig = true;
 		ExitWind.SetActive (false);
 		RateWind.SetActive (false);
-
-		int _totalScore = PlayerPrefs.GetInt ("TotalScore");
-
 	}
 
 	public void PlaySound(){
