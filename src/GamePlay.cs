@@ -277,8 +277,8 @@ public class GamePlay : MonoBehaviour {
 		Message = s;
 		txt_Hint.text = string.Empty;
 		// Types the hint one character every 0.05 s, so 40 characters take 2 s.
-		foreach (char S1 in Message.ToCharArray()) {
-			txt_Hint.text += S1;
+		foreach (char letter in Message.ToCharArray()) {
+			txt_Hint.text += letter;
 			yield return new WaitForSeconds (0.05f);
 		}
 	}

@@ -137,10 +137,10 @@ public class InApp : MonoBehaviour {
 		NotEnoughCoins.SetActive (true);
 	}
 
-	public void UnlockObject(int carIndex)
+	public void UnlockObject(int playerIndex)
 	{
 		// An unset key reads 0, so a character never bought shows the Buy button.
-		if (PlayerPrefs.GetInt (players [carIndex].player.gameObject.name) == 1) {
+		if (PlayerPrefs.GetInt (players [playerIndex].player.gameObject.name) == 1) {
 			Buybtn.SetActive (false);
 			Playbtn.SetActive (true);
 		} else {

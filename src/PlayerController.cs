@@ -174,8 +174,8 @@ public class PlayerController : MonoBehaviour {
 
 	void SpiderSpawning () {
 		AudioSource.PlayClipAtPoint (spiderSpawnSound, Camera.main.transform.position);
-		GameObject rubo = Instantiate (SpiderRobo, spiderPos.position, spiderPos.rotation);
-		Destroy (rubo, 7f);		
+		GameObject robot = Instantiate (SpiderRobo, spiderPos.position, spiderPos.rotation);
+		Destroy (robot, 7f);		
 	}
 
     void OnTriggerEnter(Collider col)
