@@ -9,7 +9,7 @@ public class FireAttack : MonoBehaviour
     void Update()
     {
         // Moves along its own local forward axis at 30 units per second, regardless of frame rate.
-        gameObject.transform.Translate(new Vector3(0, 0, 1) * Time.deltaTime * 30);
+        gameObject.transform.Translate(Vector3.forward * Time.deltaTime * 30);
     }
 
     private void OnCollisionEnter(Collision col)

@@ -299,7 +299,7 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get { return position; } set { position = value; } }
 
-		public Vector3 forward { get { return rotation * new Vector3 (0, 0, 1); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public void Translate (Vector3 translation)
 		{
@@ -324,6 +324,8 @@ namespace UnityEngine
 			this.y = y;
 			this.z = z;
 		}
+
+		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
 
 		public float magnitude { get { return (float)Math.Sqrt (x * x + y * y + z * z); } }
 
